@@ -1,10 +1,6 @@
 using System;
 using System.IO;
-using System.Management;
-using System.Media;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
 using Microsoft.Win32;
 
 namespace CleanCenterMaster
